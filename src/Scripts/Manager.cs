@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum Status
+{
+    Free,
+    Hole,
+    GreenTree,
+    RedTree,
+    GreenPlayer,
+    RedPlayer,
+}
