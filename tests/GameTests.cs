@@ -1,0 +1,53 @@
+using System;
+using System.IO;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Trạng thái của trò chơi là tĩnh: các bài kiểm tra chạy lần lượt.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class GameTests
+{
+    // Mở menu qua các cảnh của chương trình khởi động; bỏ lựa chọn còn dở và các hồi chiêu của lần nạp trước.
+    private static PlayGame OpenMenu()
+    {
+        GameObject.Find("GreenPlayer")?.GetComponent<GreenSkill>().CancelSelectTile();
+        GameObject.Find("RedPlayer")?.GetComponent<RedSkill>().CancelSelectTile();
+        Manager.GreenCoolDown.Clear();
+        Manager.RedCoolDown.Clear();
+        Scenes.Register();
+        SceneManager.LoadScene("Menu");
+        return GameObject.Find("Menu").GetComponent<PlayGame>();
+    }
+
+    private static void Press(params KeyCode[] keys)
+    {
+        foreach (KeyCode key in keys) Engine.Frame(new[] { key });
+    }
+
+    private static string Sprite(int x, int y) => Manager.Tiles[x, y].GetComponent<SpriteRenderer>().sprite.name;
+
+    private static string Labels(string tag) => string.Join(" ", GameObject.FindGameObjectsWithTag(tag).Select(o => o.GetComponent<TextMeshProUGUI>().text));
+
+    [Fact]
+    public void LoadGameOpensTheBoard()
+    {
+        OpenMenu().LoadGame();
+
+        Assert.NotNull(GameObject.Find("Manager"));
+        for (int x = 0; x < 8; x++)
+            for (int y = 0; y < 8; y++)
+                Assert.Equal((x + y) % 2 == 0 ? "white" : "black", Sprite(x, y));
+        Assert.Equal(new Vector2Int(3, 4), Manager.GreenPos);
+        Assert.Equal(Status.GreenPlayer, Manager.TilesStatus[3, 4]);
+        Assert.Equal(new Vector2Int(4, 3), Manager.RedPos);
+        Assert.Equal(Status.RedPlayer, Manager.TilesStatus[4, 3]);
+        Assert.True(Manager.GreenTurn);
+        Assert.Equal(new[] { 1, 1, 3, 5 }, Manager.GreenCoolDown);
+        Assert.Equal(new[] { 1, 1, 3, 5 }, Manager.RedCoolDown);
+        Assert.Equal("1 1 3 5", Labels("GreenLabel"));
+    }
+}
