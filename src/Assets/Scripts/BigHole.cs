@@ -37,31 +37,31 @@ public class BigHole : MonoBehaviour
     }
     private bool WE(int i, int j)
     {
-        if (IsIn(i, j - 2)) return (Manager.HoleLevel[i, j - 2] > 0 && Manager.HoleLevel[i, j - 1] > 0 && Manager.HoleLevel[i, j] > 0);
-        if (IsIn(i, j - 1) && IsIn(i, j + 1)) return (Manager.HoleLevel[i, j - 1] > 0 && Manager.HoleLevel[i, j] > 0 && Manager.HoleLevel[i, j + 1] > 0);
-        if (IsIn(i, j + 2)) return (Manager.HoleLevel[i, j] > 0 && Manager.HoleLevel[i, j + 1] > 0 && Manager.HoleLevel[i, j + 2] > 0);
+        if (IsIn(i, j - 2) && (Manager.HoleLevel[i, j - 2] > 0 && Manager.HoleLevel[i, j - 1] > 0 && Manager.HoleLevel[i, j] > 0)) return true;
+        if (IsIn(i, j - 1) && IsIn(i, j + 1) && (Manager.HoleLevel[i, j - 1] > 0 && Manager.HoleLevel[i, j] > 0 && Manager.HoleLevel[i, j + 1] > 0)) return true;
+        if (IsIn(i, j + 2) && (Manager.HoleLevel[i, j] > 0 && Manager.HoleLevel[i, j + 1] > 0 && Manager.HoleLevel[i, j + 2] > 0)) return true;
         return false;
     }
 
     private bool NE(int i, int j)
     {
-        if (IsIn(i + 2, j - 2)) return (Manager.HoleLevel[i + 2, j - 2] > 0 && Manager.HoleLevel[i + 1, j - 1] > 0 && Manager.HoleLevel[i, j] > 0);
-        if (IsIn(i + 1, j - 1) && IsIn(i - 1, j + 1)) return (Manager.HoleLevel[i + 1, j - 1] > 0 && Manager.HoleLevel[i, j] > 0 && Manager.HoleLevel[i - 1, j + 1] > 0);
-        if (IsIn(i - 2, j + 2)) return (Manager.HoleLevel[i - 2, j + 2] > 0 && Manager.HoleLevel[i, j] > 0 && Manager.HoleLevel[i - 1, j + 1] > 0);
+        if (IsIn(i + 2, j - 2) && (Manager.HoleLevel[i + 2, j - 2] > 0 && Manager.HoleLevel[i + 1, j - 1] > 0 && Manager.HoleLevel[i, j] > 0)) return true;
+        if (IsIn(i + 1, j - 1) && IsIn(i - 1, j + 1) && (Manager.HoleLevel[i + 1, j - 1] > 0 && Manager.HoleLevel[i, j] > 0 && Manager.HoleLevel[i - 1, j + 1] > 0)) return true;
+        if (IsIn(i - 2, j + 2) && (Manager.HoleLevel[i - 2, j + 2] > 0 && Manager.HoleLevel[i, j] > 0 && Manager.HoleLevel[i - 1, j + 1] > 0)) return true;
         return false;
     }
     private bool SN(int i, int j)
     {
-        if (IsIn(i + 2, j)) return (Manager.HoleLevel[i + 2, j] > 0 && Manager.HoleLevel[i + 1, j] > 0 && Manager.HoleLevel[i, j] > 0);
-        if (IsIn(i + 1, j) && IsIn(i - 1, j)) return (Manager.HoleLevel[i + 1, j] > 0 && Manager.HoleLevel[i, j] > 0 && Manager.HoleLevel[i - 1, j] > 0);
-        if (IsIn(i - 2, j)) return (Manager.HoleLevel[i - 2, j] > 0 && Manager.HoleLevel[i, j] > 0 && Manager.HoleLevel[i - 1, j] > 0);
+        if (IsIn(i + 2, j) && (Manager.HoleLevel[i + 2, j] > 0 && Manager.HoleLevel[i + 1, j] > 0 && Manager.HoleLevel[i, j] > 0)) return true;
+        if (IsIn(i + 1, j) && IsIn(i - 1, j) && (Manager.HoleLevel[i + 1, j] > 0 && Manager.HoleLevel[i, j] > 0 && Manager.HoleLevel[i - 1, j] > 0)) return true;
+        if (IsIn(i - 2, j) && (Manager.HoleLevel[i - 2, j] > 0 && Manager.HoleLevel[i, j] > 0 && Manager.HoleLevel[i - 1, j] > 0)) return true;
         return false;
     }
     private bool NW(int i, int j)
     {
-        if (IsIn(i + 2, j + 2)) return (Manager.HoleLevel[i + 2, j + 2] > 0 && Manager.HoleLevel[i + 1, j + 1] > 0 && Manager.HoleLevel[i, j] > 0);
-        if (IsIn(i + 1, j + 1) && IsIn(i - 1, j - 1)) return (Manager.HoleLevel[i + 1, j + 1] > 0 && Manager.HoleLevel[i, j] > 0 && Manager.HoleLevel[i - 1, j - 1] > 0);
-        if (IsIn(i - 2, j - 2)) return (Manager.HoleLevel[i - 2, j - 2] > 0 && Manager.HoleLevel[i, j] > 0 && Manager.HoleLevel[i - 1, j - 1] > 0);
+        if (IsIn(i + 2, j + 2) && (Manager.HoleLevel[i + 2, j + 2] > 0 && Manager.HoleLevel[i + 1, j + 1] > 0 && Manager.HoleLevel[i, j] > 0)) return true;
+        if (IsIn(i + 1, j + 1) && IsIn(i - 1, j - 1) && (Manager.HoleLevel[i + 1, j + 1] > 0 && Manager.HoleLevel[i, j] > 0 && Manager.HoleLevel[i - 1, j - 1] > 0)) return true;
+        if (IsIn(i - 2, j - 2) && (Manager.HoleLevel[i - 2, j - 2] > 0 && Manager.HoleLevel[i, j] > 0 && Manager.HoleLevel[i - 1, j - 1] > 0)) return true;
         return false;
     }
 }
