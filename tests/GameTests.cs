@@ -50,4 +50,26 @@ public class GameTests
         Assert.Equal(new[] { 1, 1, 3, 5 }, Manager.RedCoolDown);
         Assert.Equal("1 1 3 5", Labels("GreenLabel"));
     }
+
+    [Fact]
+    public void HolesInALineDeepenAndTheScoreFollowsAtOnce()
+    {
+        OpenMenu().LoadGame();
+        Press(KeyCode.W, KeyCode.LeftArrow); // Xanh (3,5), Đỏ (3,3)
+        Press(KeyCode.G, KeyCode.Space); // Xanh đào (2,4)
+        Press(KeyCode.Keypad1, KeyCode.UpArrow, KeyCode.KeypadEnter); // Đỏ đào (2,3)
+        Press(KeyCode.H, KeyCode.S, KeyCode.Space); // Xanh trồng cây ở (2,4)
+        Press(KeyCode.RightArrow);
+        Press(KeyCode.G, KeyCode.Space); // Xanh đào (2,5): đủ một cột ba hố
+
+        Assert.Equal(new[] { 2, 2, 2 }, new[] { Manager.HoleLevel[2, 3], Manager.HoleLevel[2, 4], Manager.HoleLevel[2, 5] });
+        Assert.Equal("hole2", Sprite(2, 3));
+        Assert.Equal("greenTree", Sprite(2, 4));
+        Assert.Equal("hole2", Sprite(2, 5));
+        Score score = GameObject.Find("Manager").GetComponent<Score>();
+        Assert.Equal("2", score.GreenScore.GetComponent<TextMeshProUGUI>().text);
+        Assert.Equal("0", score.RedScore.GetComponent<TextMeshProUGUI>().text);
+        Assert.Equal("1 0 0 1", Labels("GreenLabel"));
+        Assert.Equal("0 0 0 2", Labels("RedLabel"));
+    }
 }

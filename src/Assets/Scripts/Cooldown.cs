@@ -11,8 +11,8 @@ public class Cooldown : MonoBehaviour
     }
     public static void Refresh()
     {
-        GameObject.Find("Manager").GetComponent<Score>().UpdateScore();
         GameObject.Find("Chessboard").GetComponent<BigHole>().UpdateLevel();
+        GameObject.Find("Manager").GetComponent<Score>().UpdateScore();
 
         GameObject[] redLabels = GameObject.FindGameObjectsWithTag("RedLabel");
         GameObject[] greenLabels = GameObject.FindGameObjectsWithTag("GreenLabel");
