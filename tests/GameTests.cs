@@ -30,6 +30,8 @@ public class GameTests
 
     private static string Sprite(int x, int y) => Manager.Tiles[x, y].GetComponent<SpriteRenderer>().sprite.name;
 
+    private static string Text(string name) => GameObject.Find(name).GetComponent<TextMeshProUGUI>().text;
+
     private static string Labels(string tag) => string.Join(" ", GameObject.FindGameObjectsWithTag(tag).Select(o => o.GetComponent<TextMeshProUGUI>().text));
 
     [Fact]
@@ -66,10 +68,30 @@ public class GameTests
         Assert.Equal("hole2", Sprite(2, 3));
         Assert.Equal("greenTree", Sprite(2, 4));
         Assert.Equal("hole2", Sprite(2, 5));
-        Score score = GameObject.Find("Manager").GetComponent<Score>();
-        Assert.Equal("2", score.GreenScore.GetComponent<TextMeshProUGUI>().text);
-        Assert.Equal("0", score.RedScore.GetComponent<TextMeshProUGUI>().text);
+        Assert.Equal("2", Text("GreenScore"));
+        Assert.Equal("0", Text("RedScore"));
         Assert.Equal("1 0 0 1", Labels("GreenLabel"));
         Assert.Equal("0 0 0 2", Labels("RedLabel"));
+    }
+
+    [Fact]
+    public void EscapePutsALiftedTreeBackAndOnlyThen()
+    {
+        OpenMenu().LoadGame();
+        Press(KeyCode.D, KeyCode.DownArrow, KeyCode.A); // Xanh (3,4), Đỏ (4,2)
+        Press(KeyCode.Keypad1, KeyCode.KeypadEnter, KeyCode.D); // Đỏ đào (3,1)
+        Press(KeyCode.Keypad2, KeyCode.DownArrow, KeyCode.KeypadEnter, KeyCode.A); // Đỏ trồng cây ở (3,1)
+        Press(KeyCode.Keypad3, KeyCode.DownArrow, KeyCode.KeypadEnter, KeyCode.Escape); // nhổ rồi bỏ
+
+        Assert.Equal(Status.RedTree, Manager.TilesStatus[3, 1]);
+        Assert.Equal("redTree", Sprite(3, 1));
+        Assert.Equal(Color.red, Manager.Tiles[3, 1].GetComponent<SpriteRenderer>().color);
+        Press(KeyCode.Keypad1, KeyCode.RightArrow, KeyCode.RightArrow, KeyCode.KeypadEnter); // Đỏ đào (5,2)
+        Assert.Equal("1", Text("RedScore"));
+        Press(KeyCode.D, KeyCode.Keypad3, KeyCode.DownArrow, KeyCode.KeypadEnter); // nhổ lại được
+        Assert.Equal(Status.Hole, Manager.TilesStatus[3, 1]);
+        Press(KeyCode.UpArrow, KeyCode.KeypadEnter, KeyCode.A, KeyCode.Keypad1, KeyCode.Escape); // ném ra ô trống, rồi bỏ một lần đào
+        Assert.Equal(Status.Hole, Manager.TilesStatus[3, 1]);
+        Assert.Equal("hole1", Sprite(3, 1));
     }
 }

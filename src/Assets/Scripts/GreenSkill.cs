@@ -59,6 +59,7 @@ public class GreenSkill : MonoBehaviour
             Debug.Log($"Xanh đã nhổ cây {target.x},{target.y}");
             Manager.Tiles[target.x, target.y].GetComponent<SpriteRenderer>().color = Color.white;
             Manager.Tiles[target.x, target.y].GetComponent<SpriteRenderer>().sprite = spriteChanger.HoleLevel[Manager.HoleLevel[target.x, target.y] - 1];
+            uprooted = target;
             greenStatus = PlayerStatus.Throwing;
         }
         else
@@ -203,14 +204,15 @@ public class GreenSkill : MonoBehaviour
     }
     public void CancelSelectTile()
     {
-        greenStatus = PlayerStatus.Free;
         Manager.LockGreenMove = false;
         Helper.ShowOutline(-10, -10);
-        if (uprooted.x > 0)
+        if (greenStatus == PlayerStatus.Throwing)
         {
+            Manager.TilesStatus[uprooted.x, uprooted.y] = Status.GreenTree;
             Manager.Tiles[uprooted.x, uprooted.y].GetComponent<SpriteRenderer>().color = Color.green;
             Manager.Tiles[uprooted.x, uprooted.y].GetComponent<SpriteRenderer>().sprite = spriteChanger.GreenTree;
         }
+        greenStatus = PlayerStatus.Free;
     }
     public static void PerformDig()
     {

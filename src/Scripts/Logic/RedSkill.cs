@@ -227,13 +227,14 @@ public class RedSkill : MonoBehaviour
 
     public void CancelSelectTile()
     {
-        redStatus = PlayerStatus.Free;
         Manager.LockRedMove = false;
         Helper.ShowOutline(-10, -10);
-        if (Uprooted.x > 0)
+        if (redStatus == PlayerStatus.Throwing)
         {
+            Manager.TilesStatus[Uprooted.x, Uprooted.y] = Status.RedTree;
             Manager.Tiles[Uprooted.x, Uprooted.y].GetComponent<SpriteRenderer>().color = Color.red;
             Manager.Tiles[Uprooted.x, Uprooted.y].GetComponent<SpriteRenderer>().sprite = spriteChanger.RedTree;
         }
+        redStatus = PlayerStatus.Free;
     }
 }
