@@ -11,6 +11,8 @@ using Xunit;
 
 public class GameTests
 {
+    private static StringWriter log;
+
     // Mở menu qua các cảnh của chương trình khởi động; bỏ lựa chọn còn dở và các hồi chiêu của lần nạp trước.
     private static PlayGame OpenMenu()
     {
@@ -18,6 +20,7 @@ public class GameTests
         GameObject.Find("RedPlayer")?.GetComponent<RedSkill>().CancelSelectTile();
         Manager.GreenCoolDown.Clear();
         Manager.RedCoolDown.Clear();
+        Console.SetOut(log = new StringWriter());
         Scenes.Register();
         SceneManager.LoadScene("Menu");
         return GameObject.Find("Menu").GetComponent<PlayGame>();
@@ -28,11 +31,33 @@ public class GameTests
         foreach (KeyCode key in keys) Engine.Frame(new[] { key });
     }
 
+    // Xanh (4,4) đào (3,4), thử trồng ở ô không có hố, rồi trồng cây vào hố; Đỏ đứng ở (3,2) và đến lượt Đỏ.
+    private static void GreenPlants()
+    {
+        OpenMenu().LoadGame();
+        Press(KeyCode.D, KeyCode.LeftArrow, KeyCode.G, KeyCode.Space, KeyCode.DownArrow);
+        Press(KeyCode.H, KeyCode.Space, KeyCode.W, KeyCode.Space);
+    }
+
     private static string Sprite(int x, int y) => Manager.Tiles[x, y].GetComponent<SpriteRenderer>().sprite.name;
 
     private static string Text(string name) => GameObject.Find(name).GetComponent<TextMeshProUGUI>().text;
 
     private static string Labels(string tag) => string.Join(" ", GameObject.FindGameObjectsWithTag(tag).Select(o => o.GetComponent<TextMeshProUGUI>().text));
+
+    [Fact]
+    public void ScoringSwapsTheRulesPanels()
+    {
+        PlayGame menu = OpenMenu();
+        Assert.NotNull(GameObject.Find("HDSD"));
+        Assert.Null(GameObject.Find("CalcScore"));
+        menu.Scoring();
+        Assert.Null(GameObject.Find("HDSD"));
+        Assert.NotNull(GameObject.Find("CalcScore"));
+        menu.Scoring();
+        Assert.NotNull(GameObject.Find("HDSD"));
+        Assert.Null(GameObject.Find("CalcScore"));
+    }
 
     [Fact]
     public void LoadGameOpensTheBoard()
@@ -93,5 +118,125 @@ public class GameTests
         Press(KeyCode.UpArrow, KeyCode.KeypadEnter, KeyCode.A, KeyCode.Keypad1, KeyCode.Escape); // ném ra ô trống, rồi bỏ một lần đào
         Assert.Equal(Status.Hole, Manager.TilesStatus[3, 1]);
         Assert.Equal("hole1", Sprite(3, 1));
+    }
+
+    [Fact]
+    public void MovesStepOntoFreeTilesOfTheBoardOnly()
+    {
+        OpenMenu().LoadGame();
+        Press(KeyCode.D);
+        Assert.Equal(new Vector2Int(4, 4), Manager.GreenPos);
+        Assert.Equal(Status.Free, Manager.TilesStatus[3, 4]);
+        Assert.Equal(Status.GreenPlayer, Manager.TilesStatus[4, 4]);
+        Assert.False(Manager.GreenTurn);
+        Assert.Equal("0 0 2 4", Labels("GreenLabel"));
+        Assert.Equal("1 1 3 5", Labels("RedLabel"));
+
+        Press(KeyCode.UpArrow); // ô của Xanh
+        Assert.Equal(new Vector2Int(4, 3), Manager.RedPos);
+        Press(KeyCode.DownArrow, KeyCode.S, KeyCode.DownArrow, KeyCode.S, KeyCode.DownArrow, KeyCode.S, KeyCode.DownArrow); // ra ngoài bàn cờ
+        Assert.Equal(new Vector2Int(4, 0), Manager.RedPos);
+        Assert.False(Manager.GreenTurn);
+    }
+
+    [Fact]
+    public void ASkillReadyLocksTheMoveAndShowsTheOutline()
+    {
+        OpenMenu().LoadGame();
+        Press(KeyCode.G); // còn hồi chiêu
+        Assert.False(Manager.LockGreenMove);
+        Press(KeyCode.D, KeyCode.LeftArrow, KeyCode.G);
+
+        Assert.True(Manager.LockGreenMove);
+        Assert.Equal(new Vector2Int(3, 4), Manager.OutlinePos);
+        Assert.Same(Manager.Tiles[3, 4].transform, GameObject.Find("Outline").transform.parent);
+        Press(KeyCode.S);
+        Assert.Equal(new Vector2Int(3, 3), Manager.OutlinePos);
+        Assert.Equal(new Vector2Int(4, 4), Manager.GreenPos);
+    }
+
+    [Fact]
+    public void DigOpensAHoleNextToThePlayerOnly()
+    {
+        OpenMenu().LoadGame();
+        Press(KeyCode.D, KeyCode.LeftArrow, KeyCode.G, KeyCode.W, KeyCode.W, KeyCode.Space);
+        Assert.Contains("Không đào được ở chỗ đó", log.ToString());
+        Assert.True(Manager.GreenTurn);
+
+        Press(KeyCode.S, KeyCode.S, KeyCode.Space);
+        Assert.Equal(Status.Hole, Manager.TilesStatus[3, 4]);
+        Assert.Equal(1, Manager.HoleLevel[3, 4]);
+        Assert.Equal("hole1", Sprite(3, 4));
+        Assert.False(Manager.GreenTurn);
+        Assert.Equal(1, Manager.GreenCoolDown[0]);
+    }
+
+    [Fact]
+    public void PlantPutsTheTreeInAHoleNextToThePlayer()
+    {
+        GreenPlants();
+        Assert.Contains("Không trồng được ở chỗ đó", log.ToString());
+        Assert.Equal(Status.GreenTree, Manager.TilesStatus[3, 4]);
+        Assert.Equal("greenTree", Sprite(3, 4));
+        Assert.Equal(Color.green, Manager.Tiles[3, 4].GetComponent<SpriteRenderer>().color);
+        Assert.False(Manager.GreenTurn);
+        Assert.Equal(1, Manager.GreenCoolDown[1]);
+        Assert.Equal("1", Text("GreenScore"));
+    }
+
+    [Fact]
+    public void AnUprootedTreeIsThrownIntoAHoleWithinTwo()
+    {
+        GreenPlants();
+        Press(KeyCode.RightArrow, KeyCode.G, KeyCode.Space, KeyCode.LeftArrow); // Xanh đào (3,3)
+        Press(KeyCode.J, KeyCode.Space); // (3,5) không có cây
+        Assert.Contains("Không nhổ được ở vị trí đó.", log.ToString());
+        Press(KeyCode.S, KeyCode.Space);
+        Assert.Equal(Status.Hole, Manager.TilesStatus[3, 4]);
+        Assert.Equal("hole1", Sprite(3, 4));
+        Press(KeyCode.W, KeyCode.W, KeyCode.W, KeyCode.Space); // (3,7) quá xa
+        Assert.Contains("Không ném được ở chỗ đó", log.ToString());
+
+        Press(KeyCode.S, KeyCode.S, KeyCode.S, KeyCode.S, KeyCode.Space);
+        Assert.Equal(Status.GreenTree, Manager.TilesStatus[3, 3]);
+        Assert.Equal("greenTree", Sprite(3, 3));
+        Assert.False(Manager.GreenTurn);
+        Assert.Equal(3, Manager.GreenCoolDown[2]);
+    }
+
+    [Fact]
+    public void GreenCancelsAnUprootThenStunsRed()
+    {
+        GreenPlants();
+        Press(KeyCode.RightArrow, KeyCode.J, KeyCode.W, KeyCode.Space, KeyCode.Escape); // Đỏ (4,2); Xanh nhổ rồi bỏ
+        Assert.Equal(Status.GreenTree, Manager.TilesStatus[3, 4]);
+        Assert.Equal("greenTree", Sprite(3, 4));
+        Assert.Equal(new Vector2Int(-10, -10), Manager.OutlinePos);
+        Assert.False(Manager.LockGreenMove);
+
+        Press(KeyCode.J, KeyCode.W, KeyCode.Space, KeyCode.D, KeyCode.S, KeyCode.S, KeyCode.Space); // ném vào Đỏ
+        Assert.Contains("Đỏ đã bị choáng, xanh tiếp tục.", log.ToString());
+        Assert.Equal(Status.Hole, Manager.TilesStatus[3, 4]);
+        Press(KeyCode.W);
+        Assert.Equal(new Vector2Int(4, 5), Manager.GreenPos);
+    }
+
+    [Fact]
+    public void TeleportGoesToAFreeTileWithinThree()
+    {
+        OpenMenu().LoadGame();
+        for (int i = 0; i < 3; i++) Press(KeyCode.D, KeyCode.LeftArrow, KeyCode.A, KeyCode.RightArrow);
+        Press(KeyCode.K, KeyCode.D, KeyCode.D, KeyCode.D, KeyCode.D, KeyCode.D, KeyCode.Space); // (7,3) quá xa
+        Assert.Equal(new Vector2Int(3, 4), Manager.GreenPos);
+        Assert.True(Manager.LockGreenMove);
+
+        Press(KeyCode.A, KeyCode.Space);
+        Assert.Equal(new Vector2Int(6, 3), Manager.GreenPos);
+        Assert.Equal(Status.GreenPlayer, Manager.TilesStatus[6, 3]);
+        Assert.Equal(Status.Free, Manager.TilesStatus[3, 4]);
+        Assert.Equal(Manager.Tiles[6, 3].transform.position.x, Manager.GreenPlayer.transform.position.x, 3);
+        Assert.Equal(Manager.Tiles[6, 3].transform.position.y, Manager.GreenPlayer.transform.position.y, 3);
+        Assert.False(Manager.GreenTurn);
+        Assert.Equal(5, Manager.GreenCoolDown[3]);
     }
 }
