@@ -56,7 +56,7 @@ namespace UnityEngine
         public string name;
     }
 
-    public enum SpriteDrawMode { Simple, Sliced }
+    public enum SpriteDrawMode { Sliced }
 
     public class GameObject
     {
@@ -64,7 +64,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new();
         public string name;
         public string tag = "Untagged";
-        public bool activeSelf = true;
+        public bool activeSelf { get; private set; } = true;
         public Transform transform { get; }
 
         public GameObject(string name)
