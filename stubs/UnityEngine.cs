@@ -25,7 +25,7 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
     }
 
-    public record struct Color(float r, float g, float b, float a = 1)
+    public record struct Color(float r, float g, float b)
     {
         public static Color white => new(1, 1, 1);
         public static Color green => new(0, 1, 0);
