@@ -13,13 +13,9 @@ public class GameTests
 {
     private static StringWriter log;
 
-    // Mở menu qua các cảnh của chương trình khởi động; bỏ lựa chọn còn dở và các hồi chiêu của lần nạp trước.
+    // Mở menu qua các cảnh của chương trình khởi động.
     private static PlayGame OpenMenu()
     {
-        GameObject.Find("GreenPlayer")?.GetComponent<GreenSkill>().CancelSelectTile();
-        GameObject.Find("RedPlayer")?.GetComponent<RedSkill>().CancelSelectTile();
-        Manager.GreenCoolDown.Clear();
-        Manager.RedCoolDown.Clear();
         Console.SetOut(log = new StringWriter());
         Scenes.Register();
         SceneManager.LoadScene("Menu");
@@ -63,6 +59,8 @@ public class GameTests
     public void LoadGameOpensTheBoard()
     {
         OpenMenu().LoadGame();
+        Press(KeyCode.D, KeyCode.LeftArrow, KeyCode.G); // Xanh đang chọn ô để đào
+        OpenMenu().LoadGame(); // ván mới
 
         Assert.NotNull(GameObject.Find("Manager"));
         for (int x = 0; x < 8; x++)
@@ -76,6 +74,8 @@ public class GameTests
         Assert.Equal(new[] { 1, 1, 3, 5 }, Manager.GreenCoolDown);
         Assert.Equal(new[] { 1, 1, 3, 5 }, Manager.RedCoolDown);
         Assert.Equal("1 1 3 5", Labels("GreenLabel"));
+        Press(KeyCode.D, KeyCode.LeftArrow, KeyCode.G);
+        Assert.True(Manager.LockGreenMove);
     }
 
     [Fact]
@@ -182,6 +182,12 @@ public class GameTests
         Assert.False(Manager.GreenTurn);
         Assert.Equal(1, Manager.GreenCoolDown[1]);
         Assert.Equal("1", Text("GreenScore"));
+
+        OpenMenu().LoadGame(); // Xanh (1,1), Đỏ (0,0)
+        Press(KeyCode.A, KeyCode.DownArrow, KeyCode.A, KeyCode.DownArrow, KeyCode.S, KeyCode.DownArrow, KeyCode.S, KeyCode.LeftArrow, KeyCode.S, KeyCode.LeftArrow, KeyCode.W, KeyCode.LeftArrow, KeyCode.S, KeyCode.LeftArrow);
+        Press(KeyCode.G, KeyCode.Space, KeyCode.Keypad1, KeyCode.KeypadEnter, KeyCode.H, KeyCode.S, KeyCode.Space); // hố ở (0,1), (1,0); Xanh trồng cây ở (0,1)
+        Press(KeyCode.Keypad2, KeyCode.RightArrow, KeyCode.KeypadEnter); // Đỏ không còn ô trống bên cạnh
+        Assert.Equal(Status.RedTree, Manager.TilesStatus[1, 0]);
     }
 
     [Fact]

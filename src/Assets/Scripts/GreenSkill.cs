@@ -11,6 +11,7 @@ public class GreenSkill : MonoBehaviour
     private void Awake()
     {
         spriteChanger = Camera.main.GetComponent<SpriteChanger>();
+        greenStatus = PlayerStatus.Free;
     }
     private void Update()
     {

@@ -50,6 +50,6 @@ public class Helper : MonoBehaviour
                     }
                 }
             }
-        return new Vector2Int(-1, -1);
+        return currentPos;
     }
 }

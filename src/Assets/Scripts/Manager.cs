@@ -31,6 +31,8 @@ public class Manager : MonoBehaviour
         GreenTurn = true;
         LockGreenMove = false;
         LockRedMove = false;
+        GreenCoolDown.Clear();
+        RedCoolDown.Clear();
         GreenCoolDown.Add(1);
         GreenCoolDown.Add(1);
         GreenCoolDown.Add(3);

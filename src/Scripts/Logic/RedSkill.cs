@@ -18,6 +18,7 @@ public class RedSkill : MonoBehaviour
     private void Awake()
     {
         spriteChanger = Camera.main.GetComponent<SpriteChanger>();
+        redStatus = PlayerStatus.Free;
     }
 
     // Update is called once per frame
